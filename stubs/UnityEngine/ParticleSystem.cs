@@ -1,0 +1,17 @@
+// Stand-in for Unity's ParticleSystem (the engine can't be had here): records play state and simulated time.
+namespace UnityEngine
+{
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public float time { get; private set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+
+        public void Simulate(float t, bool withChildren = true, bool restart = true)
+        {
+            time = restart ? t : time + t;
+        }
+    }
+}

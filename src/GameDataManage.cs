@@ -50,12 +50,18 @@ public class GameDataManage
         yield return null;
     }
 
-    //GameData.xml 的根元素
+    private static XmlElement m_data = null;
+
+    //GameData.xml 的根元素, 只读一次
     public static XmlElement getData()
     {
-        XmlDocument xml = new XmlDocument();
-        xml.LoadXml(((TextAsset)Resources.Load("GameData")).text);
-        return xml.DocumentElement;
+        if (m_data == null)
+        {
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml(((TextAsset)Resources.Load("GameData")).text);
+            m_data = xml.DocumentElement;
+        }
+        return m_data;
     }
 
     //GameData.xml 中名为 name 的所有行, 每行由 newRow 生成

@@ -31,7 +31,7 @@ public class MapRegionItem : GameDataRow
 
     public int getMainCast()
     {
-        return getInt("mainCast");
+        return getInt("snipCast");
     }
 
     public int getMoneyCast()

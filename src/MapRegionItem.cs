@@ -31,7 +31,7 @@ public class MapRegionItem : GameDataRow
 
     public int getMainCast()
     {
-        return getInt("snipCast");
+        return getInt("mainCast");
     }
 
     public int getMoneyCast()

@@ -1137,7 +1137,7 @@ public class PlayerData
         }
         else
         {
-            if (_time >= currTime)
+            if (_time > currTime)
             {
                 EnergyNum = 0;
                 EnergyTime = _time;

@@ -10,8 +10,6 @@ namespace UnityEngine
         internal bool m_active = true;
         readonly Transform m_transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;

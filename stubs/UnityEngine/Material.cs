@@ -10,14 +10,6 @@ namespace UnityEngine
 
         public Material(Shader shader) { this.shader = shader; }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            m_colors = new Dictionary<string, Color>(source.m_colors);
-            m_textures = new Dictionary<string, Texture>(source.m_textures);
-        }
-
         public Shader shader { get; set; }
 
         public Color GetColor(string propertyName)

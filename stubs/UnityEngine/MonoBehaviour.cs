@@ -21,14 +21,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Host.s_coroutines)
-            {
-                if (ReferenceEquals(c.m_owner, this)) c.m_done = true;
-            }
-        }
-
         // Calls a parameterless message method (private or public, own or inherited) if the script has one.
         internal void Send(string message)
         {

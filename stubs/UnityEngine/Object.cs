@@ -176,7 +176,5 @@ namespace UnityEngine
         }
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
     }
 }

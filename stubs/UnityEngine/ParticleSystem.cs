@@ -7,7 +7,6 @@ namespace UnityEngine
         public float time { get; private set; }
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
 
         public void Simulate(float t, bool withChildren = true, bool restart = true)
         {

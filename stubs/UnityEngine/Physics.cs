@@ -6,9 +6,6 @@ namespace UnityEngine
 {
     public sealed class Physics
     {
-        // Unity's default: every layer but "Ignore Raycast".
-        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, ~(1 << 2)); }
-
         // Active, enabled boxes on a layer in the mask, nearest first; a ray starting inside a box does not hit it.
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {

@@ -10,12 +10,5 @@ namespace UnityEngine
         {
             return max > min ? s_rng.Next(min, max) : min;
         }
-
-        // Upper bound included.
-        public static float Range(float min, float max)
-        {
-            double t = s_rng.Next(0x1000001) / (double)0x1000000;
-            return (float)(min + (max - min) * t);
-        }
     }
 }

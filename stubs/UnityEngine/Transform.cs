@@ -15,7 +15,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
         public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 
@@ -34,7 +33,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         // Product of the local scales up the hierarchy (rotation ignored).
         internal Vector3 lossyScale
@@ -103,23 +101,15 @@ namespace UnityEngine
         }
 
         public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int index) { return m_children[index]; }
 
-        // Direct child by name; "a/b" walks down.
+        // Direct child by name.
         public Transform Find(string name)
         {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
+            foreach (Transform c in m_children)
             {
-                Transform found = null;
-                foreach (Transform c in t.m_children)
-                {
-                    if (c.name == part) { found = c; break; }
-                }
-                if (found == null) return null;
-                t = found;
+                if (c.name == name) return c;
             }
-            return t;
+            return null;
         }
 
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }

@@ -113,6 +113,11 @@ public class PlayerDataRuleTests
         p = EditSave(("energy", "time", Tools.currentTimeMillis() - 100 * 600 * 1000L));
         Assert.Equal(p.EnergyMaxNum, p.EnergyNum);         // no more than the maximum
         Assert.Equal("00:00", p.getEnergyLeftTime());
+        // a point spent this very millisecond is no clock set back: the data check keeps the rest
+        p.castEnergy(1);
+        p.EnergyTime = Tools.currentTimeMillis();
+        p.shouldInUpdate();
+        Assert.Equal(p.EnergyMaxNum - 1, p.EnergyNum);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ using UnityEngine;
 /// script file (first argument ending in .txt) or standard input.
 /// Usage: dotnet run --project example -- [script.txt] [MapType name] [region] [level]
 /// </summary>
-static class Program
+public static class Program
 {
     static void Main(string[] args)
     {
@@ -109,8 +109,8 @@ static class Program
         return new Touch { fingerId = finger, position = pos, deltaPosition = delta, phase = phase };
     }
 
-    /// <summary>One finger down, moved over ten frames, lifted.</summary>
-    static void Drag(Vector2 a, Vector2 b)
+    /// <summary>One finger down, moved over ten frames, lifted (also the tests' drag).</summary>
+    public static void Drag(Vector2 a, Vector2 b)
     {
         Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Began));
         Host.Frame();
@@ -129,7 +129,7 @@ static class Program
     }
 
     /// <summary>Two fingers: the first holds still, the second comes down beside it and moves away.</summary>
-    static void Pinch()
+    public static void Pinch()
     {
         Vector2 a = new Vector2(400, 320);
         Vector2 b = new Vector2(520, 320);

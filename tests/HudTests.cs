@@ -181,7 +181,7 @@ public class HudTests
         Assert.False(ui.m_TimePanel.gameObject.activeSelf);
         Assert.InRange(ui.UICamera.transform.childCount, 1, 29);
 
-        Play.Drag(new Vector2(480, 320), new Vector2(700, 320));
+        Program.Drag(new Vector2(480, 320), new Vector2(700, 320));
         Assert.True(ui.teachMove());
         Play.Frames(80);
         Assert.False(ui.m_killTypeShow.m_typeObjs[1].activeSelf || ui.m_gunLoad.gameObject.activeSelf);

@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The host's part for the scene tests, as example/Program.cs does it: enter a level, start
-/// play, run frames, drag, pinch.
+/// play, run frames (drags and pinches are the example's own, Program.Drag and Pinch).
 /// </summary>
 static class Play
 {
@@ -76,50 +76,5 @@ static class Play
     public static float Blood(int enemy)
     {
         return Scenes.Enemies[enemy].m_enemyHealth.Blood;
-    }
-
-    static Touch T(int finger, Vector2 pos, Vector2 delta, TouchPhase phase)
-    {
-        return new Touch { fingerId = finger, position = pos, deltaPosition = delta, phase = phase };
-    }
-
-    /// <summary>One finger down, moved over ten frames, lifted.</summary>
-    public static void Drag(Vector2 a, Vector2 b)
-    {
-        Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Began));
-        Host.Frame();
-        Vector2 last = a;
-        for (int i = 1; i <= 10; i++)
-        {
-            Vector2 p = Vector3.Lerp(a, b, i / 10f);
-            Host.SetTouches(T(0, p, p - last, TouchPhase.Moved));
-            Host.Frame();
-            last = p;
-        }
-        Host.SetTouches(T(0, b, Vector2.zero, TouchPhase.Ended));
-        Host.Frame();
-        Host.SetTouches();
-        Host.Frame();
-    }
-
-    /// <summary>Two fingers: the first holds still, the second comes down beside it and moves away.</summary>
-    public static void Pinch()
-    {
-        Vector2 a = new Vector2(400, 320);
-        Vector2 b = new Vector2(520, 320);
-        Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Began));
-        Host.Frame();
-        Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Stationary), T(1, b, Vector2.zero, TouchPhase.Began));
-        Host.Frame();
-        for (int i = 0; i < 12; i++)
-        {
-            b = new Vector2(b.x + 20, b.y);
-            Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Stationary), T(1, b, new Vector2(20, 0), TouchPhase.Moved));
-            Host.Frame();
-        }
-        Host.SetTouches(T(0, a, Vector2.zero, TouchPhase.Ended), T(1, b, Vector2.zero, TouchPhase.Ended));
-        Host.Frame();
-        Host.SetTouches();
-        Host.Frame();
     }
 }

@@ -45,7 +45,7 @@ public class SceneTests
     public void SwipeTurnsThePlayer()
     {
         Play.Start();
-        Play.Drag(Mid, new Vector2(580, 320));
+        Program.Drag(Mid, new Vector2(580, 320));
         Assert.InRange(Play.P.transform.eulerAngles.y, 10f, 16f);
     }
 
@@ -53,13 +53,13 @@ public class SceneTests
     public void SwipeIsClampedToTheHudBoundsAndATouchOnAControlDoesNotSteer()
     {
         UIInputControl ui = Play.Start();
-        Play.Drag(new Vector2(100, 320), new Vector2(900, 320));
-        Play.Drag(Mid, new Vector2(480, 20));
+        Program.Drag(new Vector2(100, 320), new Vector2(900, 320));
+        Program.Drag(Mid, new Vector2(480, 20));
         Assert.Equal(45f, Play.P.transform.eulerAngles.y, 2);
         Assert.Equal(40f, Play.P.transform.eulerAngles.x, 2);
 
         Vector2 shoot = Scenes.ScreenPos(ui.m_ShootBtnSprite.gameObject);
-        Play.Drag(shoot, shoot - new Vector2(300, 0));
+        Program.Drag(shoot, shoot - new Vector2(300, 0));
         Assert.Equal(45f, Play.P.transform.eulerAngles.y, 2);
     }
 
@@ -69,7 +69,7 @@ public class SceneTests
     {
         UIInputControl ui = Play.Start();
         Camera main = Gun.getInstance.m_MainCameraObj.camera;
-        Play.Pinch();
+        Program.Pinch();
         Assert.True(Play.P.GunAim);
         Assert.True(ui.m_AimPanel.activeSelf && ui.m_AimCloseBtnObj.activeSelf);
         Assert.False(ui.m_AimAlsoPanel.activeSelf);

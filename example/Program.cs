@@ -45,8 +45,12 @@ public static class Program
         }
     }
 
-    static string Run(string[] c)
+    public static string Run(string[] c)
     {
+        if (c[0] != "frames" && c[0] != "state")
+        {
+            Host.RunStarts();
+        }
         switch (c[0])
         {
             case "frames":

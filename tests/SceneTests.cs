@@ -32,10 +32,18 @@ public class SceneTests
     }
 
     // Start sounds and panels per map type: a kill map plays the start clip and has no fire support.
+    // The start button clicked in the frame the scene opens reaches the HUD after the scene's Starts.
     [Fact]
     public void KillMapStartPlaysTheStartClipAndHidesFireSupport()
     {
-        UIInputControl ui = Play.Start(MapType.KillMap);
+        TestSupport.NewPlayer();
+        Scenes.Register();
+        Assert.True(Scenes.Enter(MapType.KillMap, 1, 1));
+        Application.LoadLevel(g_LoadName._LoadName);
+        Host.Frame();
+        Program.Run(new[] { "click", "Start_Item" });
+        UIInputControl ui = UIInputControl.getInstance;
+        Assert.Equal(1f, Time.timeScale);
         Assert.Contains("music_start", Host.Played);
         Assert.False(ui.m_FireInHomeObj.activeSelf);
     }

@@ -33,17 +33,7 @@ namespace UnityEngine
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += dt;
-
-            // Start runs for everything made so far, including what a Start creates.
-            for (int i = 0; i < s_behaviours.Count; i++)
-            {
-                MonoBehaviour b = s_behaviours[i];
-                if (!b.m_started && b.m_awoken && Live(b))
-                {
-                    b.m_started = true;
-                    b.Send("Start");
-                }
-            }
+            RunStarts();
             foreach (MonoBehaviour b in s_behaviours.ToArray())
             {
                 if (b.m_started && Live(b)) b.Send("Update");
@@ -88,6 +78,21 @@ namespace UnityEngine
                 OpenScene(name);
             }
             Sweep();
+        }
+
+        // Start for everything made so far, including what a Start creates: each frame before Update,
+        // and before the host hands input to the scripts (as Unity does, in the frame's Update).
+        public static void RunStarts()
+        {
+            for (int i = 0; i < s_behaviours.Count; i++)
+            {
+                MonoBehaviour b = s_behaviours[i];
+                if (!b.m_started && b.m_awoken && Live(b))
+                {
+                    b.m_started = true;
+                    b.Send("Start");
+                }
+            }
         }
 
         // Destroys every object (OnDisable/OnDestroy as on a scene unload) and clears the engine's state.

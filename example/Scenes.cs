@@ -267,7 +267,7 @@ public static class Scenes
         Material flashMat = Mat("muzzle_flash");
         flashMat.SetColor("_TintColor", new Color(1, 1, 1, 0));
         Mesh(flash, flashMat);
-        flash.AddComponent<BulletEffect>();
+        BulletEffect muzzleFlash = flash.AddComponent<BulletEffect>();
         GameObject moveLeft = Root("MoveLeft", new Vector3(-3, 2.5f, 0));
         GameObject moveRight = Root("MoveRight", new Vector3(3, 2.5f, 0));
 
@@ -336,6 +336,7 @@ public static class Scenes
         gun.m_BoxHit = boxHit;
         gun.m_BulletPrefab = bulletPrefab;
         gun.m_BulletCamera = bulletCam;
+        gun.m_MuzzleFlash = muzzleFlash;
 
         UIInputControl ui = BuildHud(prefabs, enemiesObj, moveLeft, moveRight, killPanel);
         ui.m_CameraStartShow = startShow;

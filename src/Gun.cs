@@ -17,6 +17,8 @@ public class Gun : MonoBehaviour
     public GameObject m_BulletPrefab;
     // 子弹摄像机
     public BulletCamera m_BulletCamera;
+    // 枪口火光, 每次开火时显示
+    public BulletEffect m_MuzzleFlash;
 
     private const float m_range = 5000f;
     private static Gun _instance = null;
@@ -111,6 +113,7 @@ public class Gun : MonoBehaviour
     /// </summary>
     public void Fire(float damage, bool piercing)
     {
+        m_MuzzleFlash.Shoot();
         Ray ray = aimRay();
         List<RaycastHit> hits = new List<RaycastHit>();
         int pass = piercing ? 1 : 0;

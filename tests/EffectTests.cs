@@ -37,8 +37,7 @@ public class EffectTests
     {
         UIInputControl ui = Play.Start();
         BulletEffect flash = Play.Find<BulletEffect>();
-        flash.Shoot();
-        Host.Frame();
+        Play.Shoot(ui);
         Assert.Equal(0.425f, Alpha(flash), 3);
         Play.Frames(10);
         Assert.True(Alpha(flash) <= 0);

@@ -291,6 +291,7 @@ public class Player : MonoBehaviour
             return;
         }
         m_isReload = false;
+        UIInputControl.getInstance.m_gunLoad.gameObject.SetActive(false);
         GunAim = false;
         loadGun(1 - m_gunIndex);
     }

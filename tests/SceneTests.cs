@@ -249,7 +249,10 @@ public class SceneTests
         Play.Shoot(ui);
         Assert.Equal("4/5", ui.CartridgeLabel);
 
+        ui.cartridge_Item();
+        Host.Frame();
         ui.change_Item();
+        Assert.False(ui.m_gunLoad.gameObject.activeSelf);
         Assert.Equal(enGunInfoType.Gun_Type_3, Play.P.getGunType());
         Assert.Equal("10/10", ui.CartridgeLabel);
         Assert.Equal("gun_type_3", ui.m_DetailTexture.mainTexture.name);

@@ -31,7 +31,9 @@ public class LoadingTests
         Host.Frame(0.1f);
         Assert.Equal(0.016f, loading.m_loading.localScale.x, 4);
         Assert.Equal("..", loading.m_dot.text);
-        Assert.True(Play.Until(() => Application.loadedLevelName == "Scene_Main", 5));
+        // The load lasts about two seconds of real time.
+        Assert.False(Play.Until(() => Application.loadedLevelName == "Scene_Main", 100));
+        Assert.True(Play.Until(() => Application.loadedLevelName == "Scene_Main", 20));
     }
 
     // After the first two loads the tips cycle from 1 on; the background index is clamped.
@@ -47,7 +49,7 @@ public class LoadingTests
         Assert.Equal("loading_bg_3", loading.m_BackGround.mainTexture.name);
         Assert.Equal(loading.m_LoadingLabel[3], loading.m_firstLoadWrite.text);
 
-        Play.Until(() => Application.loadedLevelName == "SwitchUIScene", 5);
+        Play.Until(() => Application.loadedLevelName == "SwitchUIScene", 130);
         loading = Open("SwitchUIScene");
         Assert.Equal(loading.m_LoadingLabel[1], loading.m_firstLoadWrite.text);
         Assert.Equal(2, PlayerPrefs.GetInt("_LoadingAtt"));

@@ -37,7 +37,7 @@ static class Play
     {
         Host.Frame();
         Assert.Equal("LoadingScene", Application.loadedLevelName);
-        Assert.True(Until(() => Application.loadedLevelName == scene, 10));
+        Assert.True(Until(() => Application.loadedLevelName == scene, 130));
         Host.Frame();
         return UIInputControl.getInstance;
     }

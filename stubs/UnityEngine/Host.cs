@@ -52,9 +52,10 @@ namespace UnityEngine
             }
             foreach (AsyncOperation op in s_loads.ToArray())
             {
-                if (++op.m_steps <= 3)
+                float loaded = (Time.realtimeSinceStartup - op.m_startTime) / AsyncOperation.LoadTime;
+                if (loaded < 1f)
                 {
-                    op.progress = Math.Min(0.9f, 0.3f * op.m_steps);
+                    op.progress = 0.9f * loaded;
                     continue;
                 }
                 s_loads.Remove(op);

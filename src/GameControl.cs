@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The level's state. Pause, resume and the end of the level go through GameStatus, which
-/// drives the HUD.
+/// drives the HUD. While a level is played it runs the level clock: a timed level whose time
+/// runs out with an enemy alive is lost.
 /// </summary>
 public class GameControl : MonoBehaviour
 {
@@ -12,6 +13,9 @@ public class GameControl : MonoBehaviour
         pause,
         gameover
     }
+
+    // 限时关卡 (时间类型 1) 的剩余秒数, 从开始按钮算起
+    public float m_levelTime = 90f;
 
     private static GameControl _instance = null;
     private enGameStatus m_gameStatus = enGameStatus.play;
@@ -77,10 +81,28 @@ public class GameControl : MonoBehaviour
     void Update()
     {
         PlayerData.Instance.shouldInUpdate();
+        // 关卡计时: 开场展示后, 游戏进行中且尚未分出胜负时
+        UIInputControl ui = UIInputControl.getInstance;
+        if (m_gameStatus != enGameStatus.play || PlayerData.Instance.m_playerInScene == GameScene.GameShowPersonScene
+            || ui.isBulletCameraRun || GameDataControl.getInstance.m_gameType != 0)
+        {
+            return;
+        }
+        m_levelTime = Mathf.Max(0, m_levelTime - Time.deltaTime);
+        ui.setTimeType(m_levelTime);
+        // 时间到而敌人未全灭: 失败
+        int timeType = PlayerData.Instance.getMapTimeType();
+        float timeLeft = timeType == 1 ? m_levelTime : EnemyController.getInstance.getGameTime();
+        if (timeType != 0 && timeLeft <= 0)
+        {
+            ui.Dead();
+        }
     }
 
+    // 退出关卡: 场景卸载前不再计时 (HUD 已清空引用)
     public void clean()
     {
         _instance = null;
+        enabled = false;
     }
 }

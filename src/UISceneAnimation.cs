@@ -20,6 +20,6 @@ public class UISceneAnimation : MonoBehaviour
             yield return null;
             UIInputControl.getInstance.setDeadTexture((float)i / FadeFrames);
         }
-        UIInputControl.getInstance.GameOver();
+        GameControl.getInstance.GameStatus = GameControl.enGameStatus.gameover;
     }
 }

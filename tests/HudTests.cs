@@ -129,16 +129,20 @@ public class HudTests
         Assert.Equal("Scene_Main", g_LoadName._LoadName);
     }
 
-    // J28
+    // J28: money map 1 is timed from the enemies' alert (type 2); they fire back until the time is out.
     [Fact]
-    public void DeathShowsTheDeadPanelAndTheOverlayStaysBelow07()
+    public void WhenATimedLevelRunsOutTheDeadPanelFadesIntoTheLossAndItsPay()
     {
-        UIInputControl ui = Play.Start();
-        ui.Dead();
-        Assert.True(ui.m_DeadPanelObj.activeSelf);
+        UIInputControl ui = Play.Start(MapType.MoneyMap);
+        GameOverControl panel = ui.m_GameOverPanel.GetComponent<GameOverControl>();
+        Play.Frames(150);
+        Assert.Equal("01:00", ui.m_TimePanel.m_timeLabel.text);
+        Assert.Equal(0, ui.UICamera.transform.childCount);
+        Play.Shoot(ui);
+        Assert.True(Play.Until(() => ui.m_DeadPanelObj.activeSelf, 3700));
+        Assert.InRange(ui.UICamera.transform.childCount, 1, 60);
         Assert.False(ui.m_PlayerPanel.activeSelf || ui.m_AimAlsoPanel.activeSelf);
         Assert.Contains("music_dead", Host.Played);
-        Assert.Equal(2, GameDataControl.getInstance.m_gameType);
         float max = 0;
         for (int i = 0; i < 70; i++)
         {
@@ -146,6 +150,22 @@ public class HudTests
             max = Mathf.Max(max, ui.m_DeadTexturePanel.alpha);
         }
         Assert.InRange(max, 0.65f, 0.6999f);
+        Assert.True(Over());
+        Assert.True(Play.Until(() => ui.m_GameOverPanel.activeSelf, 100));
+        Assert.True(panel.m_loseObj.activeSelf);
+        Assert.Equal(1060UL, PlayerData.Instance.Money);
+    }
+
+    // Type 1 counts the level's own time from the start button, alerted or not.
+    [Fact]
+    public void AType1LevelIsLostWhenItsOwnTimeFromTheStartRunsOut()
+    {
+        UIInputControl ui = Play.Start(MapType.KillMap);
+        Play.Frames(60);
+        Assert.Equal("01:29", ui.m_TimePanel.m_timeLabel.text);
+        Assert.True(Play.Until(() => GameDataControl.getInstance.m_gameType == 2, 5500));
+        Assert.InRange(Time.time, 90f, 90.1f);
+        Assert.True(ui.m_DeadPanelObj.activeSelf);
     }
 
     // J29
@@ -175,11 +195,8 @@ public class HudTests
         ui.KillTypeShow(1);
         ui.setPropEffect(true, 2);
         ui.setLoadTime(1);
-        ui.setTimeType(30);
-        for (int i = 0; i < 30; i++) ui.EnemyShootBlood(Scenes.Enemies[0].transform);
         Assert.True(ui.m_killTypeShow.m_typeObjs[1].activeSelf && ui.m_PropEffect.m_effects[2].activeSelf && ui.m_gunLoad.gameObject.activeSelf);
         Assert.False(ui.m_TimePanel.gameObject.activeSelf);
-        Assert.InRange(ui.UICamera.transform.childCount, 1, 29);
 
         Program.Drag(new Vector2(480, 320), new Vector2(700, 320));
         Assert.True(ui.teachMove());

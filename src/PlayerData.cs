@@ -299,9 +299,9 @@ public class PlayerData
             if (value >= 0)
             {
                 m_moneyFake = value;
-                m_moneyOffset = m_rand.Next(-1000, 1000);
                 lock (m_moneyObj)
                 {
+                    m_moneyOffset = m_rand.Next(-1000, 1000);
                     m_money = m_moneyFake + (ulong)m_moneyOffset;
                 }
             }
@@ -322,9 +322,9 @@ public class PlayerData
             if (value >= 0)
             {
                 m_coinFake = value;
-                m_coinOffset = m_rand.Next(-1000, 1000);
                 lock (m_coinObj)
                 {
+                    m_coinOffset = m_rand.Next(-1000, 1000);
                     m_coin = m_coinFake + (ulong)m_coinOffset;
                 }
             }
@@ -345,9 +345,9 @@ public class PlayerData
             if (value >= 0)
             {
                 m_levelFake = value;
-                m_levelOffset = m_rand.Next(-1000, 1000);
                 lock (m_levelObj)
                 {
+                    m_levelOffset = m_rand.Next(-1000, 1000);
                     m_level = m_levelFake + m_levelOffset;
                 }
             }
@@ -368,9 +368,9 @@ public class PlayerData
             if (value >= 0)
             {
                 m_experienceFake = value;
-                m_experienceOffset = m_rand.Next(-1000, 1000);
                 lock (m_experienceObj)
                 {
+                    m_experienceOffset = m_rand.Next(-1000, 1000);
                     m_experience = m_experienceFake + m_experienceOffset;
                 }
             }
@@ -391,9 +391,9 @@ public class PlayerData
             if (value > 0)
             {
                 m_mapRegionFake = value;
-                m_mapRegionOffset = m_rand.Next(-1000, 1000);
                 lock (m_mapRegionObj)
                 {
+                    m_mapRegionOffset = m_rand.Next(-1000, 1000);
                     m_mapRegion = m_mapRegionFake + m_mapRegionOffset;
                 }
             }
@@ -414,9 +414,9 @@ public class PlayerData
             if (value > 0)
             {
                 m_mapPrimaryFake = value;
-                m_mapPrimaryOffset = m_rand.Next(-1000, 1000);
                 lock (m_mapPrimaryObj)
                 {
+                    m_mapPrimaryOffset = m_rand.Next(-1000, 1000);
                     m_mapPrimary = m_mapPrimaryFake + m_mapPrimaryOffset;
                 }
             }
@@ -437,9 +437,9 @@ public class PlayerData
             if (value > 0)
             {
                 m_mapBlackOpsFake = value;
-                m_mapBlackOpsOffset = m_rand.Next(-1000, 1000);
                 lock (m_mapBlackOpsObj)
                 {
+                    m_mapBlackOpsOffset = m_rand.Next(-1000, 1000);
                     m_mapBlackOps = m_mapBlackOpsFake + m_mapBlackOpsOffset;
                 }
             }
@@ -460,9 +460,9 @@ public class PlayerData
             if (value > 0)
             {
                 m_mapDailyChallengeFake = value;
-                m_mapDailyChallengeOffset = m_rand.Next(-1000, 1000);
                 lock (m_mapDailyChallengeObj)
                 {
+                    m_mapDailyChallengeOffset = m_rand.Next(-1000, 1000);
                     m_mapDailyChallenge = m_mapDailyChallengeFake + m_mapDailyChallengeOffset;
                 }
             }
@@ -482,9 +482,9 @@ public class PlayerData
         {
             if (value >= 0)
             {
-                m_fightMapNumOffset = m_rand.Next(-1000, 1000);
                 lock (m_fightMapNumObj)
                 {
+                    m_fightMapNumOffset = m_rand.Next(-1000, 1000);
                     m_fightMapNum = m_fightMapNumOffset + value;
                 }
             }
@@ -511,9 +511,9 @@ public class PlayerData
             if (value >= 0 && value <= EnergyMaxNum)
             {
                 m_energyNumFake = value;
-                m_energyNumOffset = m_rand.Next(-1000, 1000);
                 lock (m_energyNumObj)
                 {
+                    m_energyNumOffset = m_rand.Next(-1000, 1000);
                     m_energyNum = m_energyNumFake + m_energyNumOffset;
                 }
             }
@@ -534,9 +534,9 @@ public class PlayerData
             if (value >= 0)
             {
                 m_energyMaxNumFake = value;
-                m_energyMaxNumOffset = m_rand.Next(-1000, 1000);
                 lock (m_energyMaxNumObj)
                 {
+                    m_energyMaxNumOffset = m_rand.Next(-1000, 1000);
                     m_energyMaxNum = m_energyMaxNumFake + m_energyMaxNumOffset;
                 }
             }
@@ -1046,7 +1046,8 @@ public class PlayerData
 
             m_alertSevenDay = canGetSevenDay();
         } catch (Exception e) {
-            
+            // A save that fails to read is not written over.
+            m_loadDataSuc = false;
             Debug.Log(e.ToString());
         }
 
@@ -1518,7 +1519,10 @@ public class PlayerData
         playerGunStruct.Zoom = gunStruct.getZoom();
         playerGunStruct.Clip = gunStruct.getClip();
         playerGunStruct.Thermal = gunStruct.getThermal();
-        m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        lock (m_playerGuns[(int)gunType - 1])
+        {
+            m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        }
 
         //默认给玩家装备第一把枪
         if (m_playerEquipGun[2] == null)
@@ -1580,7 +1584,10 @@ public class PlayerData
         playerGunStruct.Zoom = gunStruct.getZoom();
         playerGunStruct.Clip = gunStruct.getClip();
         playerGunStruct.Thermal = gunStruct.getThermal();
-        m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        lock (m_playerGuns[(int)gunType - 1])
+        {
+            m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        }
 
         //默认给玩家装备第一把枪
         if (m_playerEquipGun[2] == null)
@@ -1656,7 +1663,10 @@ public class PlayerData
         playerGunStruct.Zoom = gunStruct.getZoom();
         playerGunStruct.Clip = gunStruct.getClip();
         playerGunStruct.Thermal = gunStruct.getThermal();
-        m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        lock (m_playerGuns[(int)gunType - 1])
+        {
+            m_playerGuns[(int)gunType - 1].Add(gunId - 1, playerGunStruct);
+        }
         //默认给玩家装备第一把枪
         if (m_playerEquipGun[2] == null)
         {
@@ -1967,33 +1977,37 @@ public class PlayerData
             {
                 continue;
             }
-            IEnumerator enume = playerGuns.Values.GetEnumerator();
-            while (enume.MoveNext())
+            // The buy and give calls add to these on the main thread while this save runs.
+            lock (playerGuns)
             {
-                PlayerGunStruct pg = (PlayerGunStruct)enume.Current;
-                gunNum++;
-                subSb.AppendLine("<gun gunTtpe=\"" + pg.GunType + "\" gunId=\"" + pg.GunId
-                    + "\" damage=\"" + pg.Damage.ToString("f2")
-                    + "\" accuracy=\"" + pg.Accuracy.ToString("f2")
-                    + "\" zoom=\"" + pg.Zoom.ToString("f2")
-                    + "\" clip=\"" + pg.Clip.ToString("f2")
-                    + "\" thermal=\"" + pg.Thermal.ToString("f2")
-                    + "\" attr1Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Ammo)
-                    + "\" attr1Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Ammo)
-                    + "\" attr2Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Barrel)
-                    + "\" attr2Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Barrel)
-                    + "\" attr3Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Muzzle)
-                    + "\" attr3Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Muzzle)
-                    + "\" attr4Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Stock)
-                    + "\" attr4Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Stock)
-                    + "\" attr5Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Sights)
-                    + "\" attr5Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Sights)
-                    + "\" attr6Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Clip)
-                    + "\" attr6Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Clip)
-                    + "\" attr7Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Thermal)
-                    + "\" attr7Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Thermal)
-                    + "\"  equipType=\"" + checkEquip((enGunInfoType)(pg.GunType), pg.GunId) + "\" />");
+                IEnumerator enume = playerGuns.Values.GetEnumerator();
+                while (enume.MoveNext())
+                {
+                    PlayerGunStruct pg = (PlayerGunStruct)enume.Current;
+                    gunNum++;
+                    subSb.AppendLine("<gun gunTtpe=\"" + pg.GunType + "\" gunId=\"" + pg.GunId
+                        + "\" damage=\"" + pg.Damage.ToString("f2")
+                        + "\" accuracy=\"" + pg.Accuracy.ToString("f2")
+                        + "\" zoom=\"" + pg.Zoom.ToString("f2")
+                        + "\" clip=\"" + pg.Clip.ToString("f2")
+                        + "\" thermal=\"" + pg.Thermal.ToString("f2")
+                        + "\" attr1Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Ammo)
+                        + "\" attr1Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Ammo)
+                        + "\" attr2Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Barrel)
+                        + "\" attr2Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Barrel)
+                        + "\" attr3Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Muzzle)
+                        + "\" attr3Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Muzzle)
+                        + "\" attr4Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Stock)
+                        + "\" attr4Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Stock)
+                        + "\" attr5Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Sights)
+                        + "\" attr5Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Sights)
+                        + "\" attr6Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Clip)
+                        + "\" attr6Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Clip)
+                        + "\" attr7Level=\"" + pg.getAttrButeLevel(EnumUpdateAttribute.Thermal)
+                        + "\" attr7Time=\"" + pg.getAttrButeTime(EnumUpdateAttribute.Thermal)
+                        + "\"  equipType=\"" + checkEquip((enGunInfoType)(pg.GunType), pg.GunId) + "\" />");
 
+                }
             }
         }
         sb.AppendLine("<guns gunNum=\"" + gunNum + "\">");
@@ -3641,9 +3655,9 @@ public class PlayerData
             if (value > 0)
             {
                 m_mapZhongjiChallengeFake = value;
-                m_mapZhongjiChallengeOffset = m_rand.Next(-1000, 1000);
                 lock (m_mapZhongjiChallengeObj)
                 {
+                    m_mapZhongjiChallengeOffset = m_rand.Next(-1000, 1000);
                     m_mapZhongjiChallenge = m_mapZhongjiChallengeFake + m_mapZhongjiChallengeOffset;
                 }
             }

@@ -234,4 +234,16 @@ public class PlayerDataRuleTests
         string saved = Snapshot(p);
         Assert.Equal(saved, Snapshot(TestSupport.Reload()));
     }
+
+    // A save that fails to read halfway is not written over with what was read of it.
+    [Fact]
+    public void ASaveThatFailsToReadIsNotWrittenOver()
+    {
+        TestSupport.NewPlayer().addMoney(1234);
+        PlayerData p = EditSave(("level", "value", "x"));
+        string save = System.IO.File.ReadAllText(SavePath());
+        p.addMoney(1);
+        TestSupport.WaitSaved();
+        Assert.Equal(save, System.IO.File.ReadAllText(SavePath()));
+    }
 }

@@ -44,7 +44,7 @@ public class GameDataManage
         yield return null;
     }
 
-    public IEnumerator saveInfo()
+    public static IEnumerator saveInfo()
     {
         PlayerData.Instance.SaveDataThread();
         yield return null;

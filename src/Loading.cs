@@ -92,7 +92,7 @@ public class Loading : MonoBehaviour
         }
         else
         {
-            yield return gameData.saveInfo();
+            yield return GameDataManage.saveInfo();
         }
         yield return async;
         

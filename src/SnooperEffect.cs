@@ -188,6 +188,7 @@ public class SnooperEffect : MonoBehaviour
                      m_Materials[i].SetColor("_Color2", personEnd);
 
                      m_Materials[i].shader = mat.shader;
+                     Destroy(mat);
 
                  }
                  else
@@ -203,6 +204,7 @@ public class SnooperEffect : MonoBehaviour
                      m_Materials[i].SetColor("_Color2", end);
 
                      m_Materials[i].shader = mat.shader;
+                     Destroy(mat);
                  }
 
              }
@@ -213,11 +215,12 @@ public class SnooperEffect : MonoBehaviour
 
              EnemyMat.SetTexture("_MainTex", m_EnemyTextrue);
 
-             EnemyMat.SetColor("_Color", personFirst);
+             m_EnemyMaterial.SetColor("_Color", personFirst);
 
-             EnemyMat.SetColor("_Color2", personEnd);
+             m_EnemyMaterial.SetColor("_Color2", personEnd);
 
              m_EnemyMaterial.shader = EnemyMat.shader;
+             Destroy(EnemyMat);
 
              Material EnemyMatBoss = new Material(
            Shader.Find("erpaoshou/snooper_person"));
@@ -225,11 +228,12 @@ public class SnooperEffect : MonoBehaviour
              EnemyMatBoss.SetTexture("_MainTex",
                  m_EnemyBossTexutre);
 
-             EnemyMatBoss.SetColor("_Color", personFirst);
+             m_EnemyBossMaterial.SetColor("_Color", personFirst);
 
-             EnemyMatBoss.SetColor("_Color2", personEnd);
+             m_EnemyBossMaterial.SetColor("_Color2", personEnd);
 
              m_EnemyBossMaterial.shader = EnemyMatBoss.shader;
+             Destroy(EnemyMatBoss);
 
 
              Material PersonMat = new Material(
@@ -237,11 +241,12 @@ public class SnooperEffect : MonoBehaviour
 
              PersonMat.SetTexture("_MainTex", m_PersonTextrue);
 
-             PersonMat.SetColor("_Color", personFirst);
+             m_PersonMaterial.SetColor("_Color", personFirst);
 
-             PersonMat.SetColor("_Color2", personEnd);
+             m_PersonMaterial.SetColor("_Color2", personEnd);
 
              m_PersonMaterial.shader = PersonMat.shader;
+             Destroy(PersonMat);
 
 
              Material PersonMat2 = new Material(
@@ -249,11 +254,12 @@ public class SnooperEffect : MonoBehaviour
 
              PersonMat2.SetTexture("_MainTex", m_PersonTextrue2);
 
-             PersonMat2.SetColor("_Color", personFirst);
+             m_PersonMaterial2.SetColor("_Color", personFirst);
 
-             PersonMat2.SetColor("_Color2", personEnd);
+             m_PersonMaterial2.SetColor("_Color2", personEnd);
 
              m_PersonMaterial2.shader = PersonMat2.shader;
+             Destroy(PersonMat2);
 
              // The terrain gets a new scene-shader template each time the effect is turned on.
              if(m_Terrain != null)
@@ -333,6 +339,7 @@ public class SnooperEffect : MonoBehaviour
 
              if(m_Terrain != null)
              {
+                 Destroy(m_Terrain.materialTemplate);
                  m_Terrain.materialTemplate = null;
              }
          }

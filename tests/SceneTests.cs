@@ -333,6 +333,7 @@ public class SceneTests
         Assert.NotNull(snooper.m_Terrain.materialTemplate);
         Assert.Equal("enemy", Scenes.Enemies[0].renderer.material.name);
         Assert.Equal("enemy_snooper", Scenes.Enemies[1].renderer.material.name);
+        Assert.Equal(0.2627451f, snooper.m_EnemyMaterial.GetColor("_Color2").g, 4);
 
         ui.snooper_Item();
         Assert.Equal("Transparent/Diffuse", snooper.m_Materials[0].shader.name);

@@ -133,8 +133,8 @@ public class UIInputControl : MonoBehaviour
 	private bool _isCleanAll = false;
 	private static UIInputControl _instance = null;
 	/// <summary>
-	/// Index into Input.GetTouch, not an EasyTouch finger index. Swipe rotation reads this touch,
-	/// so it must still be a valid index while m_isAxis is true.
+	/// The fingerId of the raw touch that swipe rotation reads. Its index into Input.GetTouch moves
+	/// when a lower-indexed finger lifts, so the touch is found by this id each time.
 	/// </summary>
 	private int _GetMoveTouchNum = -1;
 	
@@ -346,7 +346,7 @@ public class UIInputControl : MonoBehaviour
                     {
                         if (theCurTouch.phase == TouchPhase.Began)
                         {
-                            _GetMoveTouchNum = i;
+                            _GetMoveTouchNum = theCurTouch.fingerId;
 							break;
                         }
                     }
@@ -386,7 +386,7 @@ public class UIInputControl : MonoBehaviour
                 // Starts from the raw touch chosen in On_TouchDown. This means the first
                 // TouchUpdate delta is measured from where that touch is now, not from the gesture
                 // start.
-                _LastPosition = Input.GetTouch(_GetMoveTouchNum).position;
+                _LastPosition = GetMoveTouchPosition();
                 Swipe_fingerIndex = gesture.fingerIndex;
 				m_isAxis = true;
 				isSwipeed = true;
@@ -471,9 +471,9 @@ public class UIInputControl : MonoBehaviour
 			}
 			else if(m_isAxis)
 			{
-				Touch theCurTouch = Input.GetTouch(_GetMoveTouchNum);
-	            _tmpDisVector = theCurTouch.position - _LastPosition;
-	            _LastPosition = theCurTouch.position;
+				Vector2 theCurPosition = GetMoveTouchPosition();
+	            _tmpDisVector = theCurPosition - _LastPosition;
+	            _LastPosition = theCurPosition;
 	            // Horizontal drag turns yaw. Vertical drag is subtracted from pitch, because a
 	            // positive Euler x tilts the view down, so dragging up looks up.
 	            m_tmpPlayerRos.y += _tmpDisVector.x * _TouchUpdate_Ratio * m_Player.aimScale;
@@ -508,6 +508,20 @@ public class UIInputControl : MonoBehaviour
 				}
 			}
 		}
+	}
+	/// <summary>
+	/// Where the steering finger is now; while it is not down, the last position, so it turns nothing.
+	/// </summary>
+	private Vector2 GetMoveTouchPosition()
+	{
+		for (int i = 0; i < Input.touchCount; i++)
+		{
+			if (Input.GetTouch(i).fingerId == _GetMoveTouchNum)
+			{
+				return Input.GetTouch(i).position;
+			}
+		}
+		return _LastPosition;
 	}
 	public void StopTouch()
 	{

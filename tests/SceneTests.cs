@@ -57,6 +57,27 @@ public class SceneTests
         Assert.InRange(Play.P.transform.eulerAngles.y, 10f, 16f);
     }
 
+    // A finger on the shoot button lifts before the aiming finger moves: the swipe still reads its own finger.
+    [Fact]
+    public void SwipeFollowsItsFingerAfterALowerFingerLifts()
+    {
+        UIInputControl ui = Play.Start();
+        Vector2 shoot = Scenes.ScreenPos(ui.m_ShootBtnSprite.gameObject);
+        System.Func<int, Vector2, TouchPhase, Touch> t = (id, pos, phase) => new Touch { fingerId = id, position = pos, phase = phase };
+        Host.SetTouches(t(0, shoot, TouchPhase.Began));
+        Host.Frame();
+        Host.SetTouches(t(0, shoot, TouchPhase.Stationary), t(1, Mid, TouchPhase.Began));
+        Host.Frame();
+        Host.SetTouches(t(0, shoot, TouchPhase.Ended), t(1, Mid, TouchPhase.Stationary));
+        Host.Frame();
+        for (int x = 490; x <= 580; x += 10)
+        {
+            Host.SetTouches(t(1, new Vector2(x, 320), TouchPhase.Moved));
+            Host.Frame();
+        }
+        Assert.InRange(Play.P.transform.eulerAngles.y, 10f, 16f);
+    }
+
     [Fact]
     public void SwipeIsClampedToTheHudBoundsAndATouchOnAControlDoesNotSteer()
     {

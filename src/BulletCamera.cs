@@ -137,10 +137,15 @@ public class BulletCamera : MonoBehaviour
                 }
             }
             // Example: a distance of 1000 gives val 2, a log base of about 1.11 and m_Log about
-            // 0.0033.
+            // 0.0033. From about 500 to 900 the base is below 1 while val is above 1, so the log
+            // is negative; its size is taken, or the factor would shrink and the bullets never arrive.
             float val = GameFunc.getInstance.GameDistance(m_info[0].point, m_TargetTransform[0].position) * 0.002f;
-            m_Log = Mathf.Log(val, (Mathf.Pow(1.5f, val) - 1) * 0.65f + 0.3f) * 5e-4f;
+            m_Log = Mathf.Abs(Mathf.Log(val, (Mathf.Pow(1.5f, val) - 1) * 0.65f + 0.3f)) * 5e-4f;
             m_nMoveTime = 0;
+            // Each shot starts from the first frame's factor, step and kill-type display.
+            _scale = 0.001f;
+            m_add = -1;
+            _enemyDeathShow = true;
             // Scaled time stops, so the bullets move only by the hand-driven lerps below.
             Time.timeScale = 0f;
             m_speed = ray.direction;
@@ -472,6 +477,7 @@ public class BulletCamera : MonoBehaviour
         else
         {
             m_isShootStop = false;
+            m_OverTime = 4;
             m_showNum = 0;
             nInfoStartNum = 0;
             Time.timeScale = 1.0f;

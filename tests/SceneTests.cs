@@ -213,6 +213,23 @@ public class SceneTests
         Assert.Equal(1100UL, PlayerData.Instance.Money);
     }
 
+    // A kill shot from 700 units (a log base below 1 in the final approach) still brings the bullet in.
+    [Fact]
+    public void AFarKillShotStillArrives()
+    {
+        UIInputControl ui = Play.Start();
+        Play.Shoot(ui);
+        Play.Shoot(ui);
+        Play.Look(1f);
+        Play.Shoot(ui);
+        Scenes.Enemies[2].transform.position = new Vector3(0, 0, 700);
+        Play.Look(0);
+        ui.shoot_Item();
+        Assert.True(ui.isBulletCameraRun);
+        Assert.True(Play.Until(() => Play.Blood(2) == 0, 400));
+        Assert.True(Play.Until(() => GameControl.getInstance.GameStatus == GameControl.enGameStatus.gameover, 400));
+    }
+
     [Fact]
     public void AHeadHitKillsAndABodyHitTakesTheGunsDamage()
     {

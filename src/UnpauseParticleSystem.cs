@@ -23,9 +23,9 @@ public class UnpauseParticleSystem : MonoBehaviour
            _timeAtLastFrame = Time.realtimeSinceStartup;
 
            if (Player.getInstance.isSlow || Time.timeScale == 0) {
-               // Advances by the real elapsed time without restarting. Play keeps the system
-               // running.
-               _particleSystem.Simulate (_deltaTime, false, false) ;
+               // The engine steps the system by the scaled Time.deltaTime; this adds the rest of
+               // the real elapsed time, without restarting. Play keeps the system running.
+               _particleSystem.Simulate (_deltaTime - Time.deltaTime, false, false) ;
                _particleSystem.Play ();
            }
     }

@@ -68,17 +68,18 @@ public class EffectTests
         ui.Start_Item();
         Play.Frames(6);
         float spun = spin.localEulerAngles.z;
-        Assert.Equal(0.5f, fire.time, 3);
+        Assert.Equal(0.6f, fire.time, 3);
         Assert.Equal(z + 1f, trail.transform.position.z, 3);
         Assert.Equal(v.x + 0.05f, smoke.velocity.x, 3);
         ui.pause_Item();
         Play.Frames(6);
         Assert.Equal(spun, spin.localEulerAngles.z);
-        Assert.Equal(0.6f, fire.time, 3);
+        Assert.Equal(0.7f, fire.time, 3);
         ui.resume_Item();
         ui.slow_Item();
         Play.Frames(6);
-        Assert.Equal(0.7f, fire.time, 3);
+        // Slowed, the engine's scaled step and the script's rest add up to the real 0.1 s.
+        Assert.Equal(0.8f, fire.time, 3);
         Play.Frames(120);
         Assert.True(trail == null);
 

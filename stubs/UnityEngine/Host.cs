@@ -49,6 +49,8 @@ namespace UnityEngine
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb != null && go.activeInHierarchy) go.transform.position += rb.velocity * Time.deltaTime;
+                ParticleSystem ps = go.GetComponent<ParticleSystem>();
+                if (ps != null && ps.isPlaying && go.activeInHierarchy) ps.Simulate(Time.deltaTime, true, false);
             }
             foreach (AsyncOperation op in s_loads.ToArray())
             {

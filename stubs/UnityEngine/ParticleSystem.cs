@@ -1,4 +1,4 @@
-// Stand-in for Unity's ParticleSystem (the engine can't be had here): records play state and simulated time.
+// Stand-in for Unity's ParticleSystem (the engine can't be had here): records play state and simulated time; the host steps a playing one by the scaled frame time.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component

@@ -1757,7 +1757,7 @@ public class PlayerData
             return -1;
         }
 
-        int _leftTime = _gunAttributeManage.getCdTime() - (int)(Tools.currentTimeMillis() - time) / 1000;
+        int _leftTime = _gunAttributeManage.getCdTime() - (int)((Tools.currentTimeMillis() - time) / 1000);
 
         float _useTime = (float)_needMoney / _gunAttributeManage.getCdTime() * _leftTime;
 

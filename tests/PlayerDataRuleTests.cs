@@ -99,6 +99,10 @@ public class PlayerDataRuleTests
         Assert.Equal(-4, p.updateGunByCoin(T1, 1, EnumUpdateAttribute.Barrel));    // still cooling down
         p.castCoin((int)p.Coin);
         Assert.Equal(-4, p.fastUpdateGunCDTime(T1, 1, EnumUpdateAttribute.Barrel));  // no coins to hurry it
+
+        // a cool-down started 30 days ago, still unfinished in the save: hurrying it costs the least
+        p = EditSave(("gun", "attr2Time", Tools.currentTimeMillis() - 30L * 24 * 3600 * 1000));
+        Assert.Equal(1, p.getCDCoin(T1, 1, EnumUpdateAttribute.Barrel));
     }
 
     [Fact]

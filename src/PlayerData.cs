@@ -2808,7 +2808,8 @@ public class PlayerData
                     }
                     else if (getStartGameReg() == 2 && getStartGameLevel() <= 25)
                     {
-                        if (getLockInfo(6) == 1)
+                        // -1: pack 5 can't be had before pack 1, 2 or 3 (getLiBao refuses it)
+                        if (getLockInfo(6) != 0)
                         {
                             m_showLibao = false;
                         }
@@ -2848,7 +2849,8 @@ public class PlayerData
                     }
                     else if (getStartGameLevel() <= 10)
                     {
-                        if (getLockInfo(5) == 1)
+                        // -1: pack 4 can't be had before pack 1, 2 or 3 (getLiBao refuses it)
+                        if (getLockInfo(5) != 0)
                         {
                             m_showLibao = false;
                         }

@@ -257,6 +257,13 @@ public class PlayerDataJobTests
             Assert.Equal(money + (ulong)Row(MapType.MoneyMap, 1).getFailMoney(), p.Money);
             Assert.Equal((true, 1, fails == 2), (p.m_showLibao, p.m_liBaoId, p.m_showUseGoodsAlert));
         }
+
+        // kill levels 7 to 10 offer gift pack 4 only once it can be had, after pack 1, 2 or 3
+        for (int level = 1; level <= 6; level++) Win(p, MapType.KillMap, 1, level);
+        p.addEnergy(p.EnergyMaxNum);
+        Assert.True(p.startGame(MapType.KillMap, 1, 7));
+        p.mapFail(p.MapFailBaseMoney(), p.MapFailExperces());
+        Assert.False(p.m_showLibao);
     }
 
     [Fact]

@@ -432,8 +432,10 @@ public class Player : MonoBehaviour
         m_GunObj.SetActive(false);
     }
 
+    // 退出关卡: 场景卸载前道具计时不再结束 (HUD 已清空引用)
     public void clean()
     {
         _instance = null;
+        enabled = false;
     }
 }

@@ -85,7 +85,9 @@ public class HudTests
         Assert.Equal(6, PlayerData.Instance.EnergyNum);
         ui = Play.Reopened();
         ui.Start_Item();
+        ui.slow_Item();                                    // its real-time 5 s run out during the pause
         ui.pause_Item();
+        Play.Frames(400);
         ui.quit_Item();
         Assert.Equal(1f, Time.timeScale);
         Play.Reopened("SwitchUIScene");

@@ -383,9 +383,10 @@ public class UIInputControl : MonoBehaviour
         {
             if (tmpTouchArray[gesture.fingerIndex])
             {
-                // Starts from the raw touch chosen in On_TouchDown. This means the first
-                // TouchUpdate delta is measured from where that touch is now, not from the gesture
-                // start.
+                // Steers by the swiping finger: a later touch-down may have picked another one in
+                // On_TouchDown. The first TouchUpdate delta is measured from where that touch is
+                // now, not from the gesture start.
+                _GetMoveTouchNum = gesture.fingerIndex;
                 _LastPosition = GetMoveTouchPosition();
                 Swipe_fingerIndex = gesture.fingerIndex;
 				m_isAxis = true;

@@ -57,7 +57,7 @@ public class SceneTests
         Assert.InRange(Play.P.transform.eulerAngles.y, 10f, 16f);
     }
 
-    // A finger on the shoot button lifts before the aiming finger moves: the swipe still reads its own finger.
+    // Another finger comes and goes before the aiming finger moves: the swipe still reads its own finger.
     [Fact]
     public void SwipeFollowsItsFingerAfterALowerFingerLifts()
     {
@@ -76,6 +76,22 @@ public class SceneTests
             Host.Frame();
         }
         Assert.InRange(Play.P.transform.eulerAngles.y, 10f, 16f);
+        Host.SetTouches();
+        Host.Frame();
+
+        // a second finger taps off the controls while the first rests: the first still steers
+        Host.SetTouches(t(0, Mid, TouchPhase.Began));
+        Host.Frame();
+        Host.SetTouches(t(0, Mid, TouchPhase.Stationary), t(1, new Vector2(600, 400), TouchPhase.Began));
+        Host.Frame();
+        Host.SetTouches(t(0, Mid, TouchPhase.Stationary), t(1, new Vector2(600, 400), TouchPhase.Ended));
+        Host.Frame();
+        for (int x = 490; x <= 580; x += 10)
+        {
+            Host.SetTouches(t(0, new Vector2(x, 320), TouchPhase.Moved));
+            Host.Frame();
+        }
+        Assert.InRange(Play.P.transform.eulerAngles.y, 20f, 32f);
     }
 
     [Fact]

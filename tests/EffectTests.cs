@@ -8,7 +8,6 @@ public class EffectTests
         return flash.renderer.material.GetColor("_TintColor").a;
     }
 
-    // J31
     [Fact]
     public void ArrowPointShowsInItsWindowsWithOneSoundEachAndBobs()
     {
@@ -31,7 +30,6 @@ public class EffectTests
         Assert.Equal(2, Host.Played.FindAll(c => c == "arrow_show").Count);
     }
 
-    // J32
     [Fact]
     public void BulletEffectFlashesAndFadesAlsoWithTimeStopped()
     {
@@ -48,7 +46,6 @@ public class EffectTests
         Assert.InRange(Alpha(flash), 0.45f, 0.499f);
     }
 
-    // J33
     [Fact]
     public void SpinTrailWindAndParticlesFollowPlayAndTime()
     {

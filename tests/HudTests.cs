@@ -13,7 +13,6 @@ public class HudTests
         Assert.True(Play.Until(() => ui.m_GameOverPanel.activeSelf, 300));
     }
 
-    // J25
     [Fact]
     public void PauseKeepsThePanelsAndTimeScaleAndResumeRestoresThem()
     {
@@ -34,7 +33,6 @@ public class HudTests
         Assert.Equal("3", Play.P.m_BombNumLabel.text);
     }
 
-    // J26
     [Fact]
     public void AKillMapWinShowsTheKillPanelAndPaysTheLevel()
     {
@@ -75,7 +73,6 @@ public class HudTests
         Assert.DoesNotContain(Host.Played, c => c.StartsWith("fail_"));
     }
 
-    // J27
     [Fact]
     public void RestartPaysTheEntryAgainAndReloadsAndQuitGoesToTheMenu()
     {
@@ -131,7 +128,7 @@ public class HudTests
         Assert.Equal("Scene_Main", g_LoadName._LoadName);
     }
 
-    // J28: money map 1 is timed from the enemies' alert (type 2); they fire back until the time is out.
+    // Money map 1 is timed from the enemies' alert (type 2); they fire back until the time is out.
     [Fact]
     public void WhenATimedLevelRunsOutTheDeadPanelFadesIntoTheLossAndItsPay()
     {
@@ -170,7 +167,6 @@ public class HudTests
         Assert.True(ui.m_DeadPanelObj.activeSelf);
     }
 
-    // J29
     [Fact]
     public void HoldingAMoveButtonSlidesThePlayerBetweenTheMovePoints()
     {
@@ -188,7 +184,6 @@ public class HudTests
         Assert.InRange(Play.P.transform.position.x, 2.9f, 3.1f);
     }
 
-    // J30
     [Fact]
     public void HudMarksShowAndHide()
     {

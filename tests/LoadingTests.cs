@@ -13,7 +13,6 @@ public class LoadingTests
         return Play.Find<Loading>();
     }
 
-    // J17
     [Fact]
     public void LoadingShowsBackgroundTipBarAndDotsThenOpensTheNamedScene()
     {

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1..J16: one test per PlayerData job, called as the game and the menu call it, on a save of the test's own.
+/// One test per PlayerData job, called as the game and the menu call it, on a save of the test's own.
 /// The static helpers below are shared with PlayerDataRuleTests.
 /// </summary>
 public class PlayerDataJobTests
@@ -86,7 +86,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J1_NewPlayerGetsTheShippedProfileAndTheSaveIsReadBack()
+    public void NewPlayerGetsTheShippedProfileAndTheSaveIsReadBack()
     {
         PlayerData p = TestSupport.NewPlayer();
         XmlDocument shipped = new XmlDocument();
@@ -107,7 +107,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J2_MoneyAndCoinAreAddedAndCast()
+    public void MoneyAndCoinAreAddedAndCast()
     {
         PlayerData p = TestSupport.NewPlayer();
         ulong money = p.Money, coin = p.Coin;
@@ -121,7 +121,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J3_EnergyIsCastAddedBoughtAndHealed()
+    public void EnergyIsCastAddedBoughtAndHealed()
     {
         PlayerData p = TestSupport.NewPlayer();
         int max = p.EnergyMaxNum;
@@ -144,7 +144,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J4_GunsAreBoughtGivenEquippedAndUpgraded()
+    public void GunsAreBoughtGivenEquippedAndUpgraded()
     {
         PlayerData p = TestSupport.NewPlayer();
         p.addMoney(Gun(T1, 2).getNeedMoney());
@@ -197,7 +197,7 @@ public class PlayerDataJobTests
     };
 
     [Fact]
-    public void J5_EachMapTypeIsEnteredForItsCostAndDescribedByItsRow()
+    public void EachMapTypeIsEnteredForItsCostAndDescribedByItsRow()
     {
         PlayerData p = TestSupport.NewPlayer();
         foreach (MapType type in Enum.GetValues<MapType>())
@@ -229,7 +229,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J6_MapResultsPayAndAdvance()
+    public void MapResultsPayAndAdvance()
     {
         PlayerData p = TestSupport.NewPlayer();
         ulong coin = p.Coin;
@@ -267,7 +267,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J7_NewDayDrawsADailyGunWithThreeEntries()
+    public void NewDayDrawsADailyGunWithThreeEntries()
     {
         PlayerData p = TestSupport.NewPlayer();            // the shipped profile's last draw is long past
         GunStruct gun = p.getDailyGun();
@@ -290,7 +290,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J8_KillsOpenAwardsAndAdvanceTheKillLevel()
+    public void KillsOpenAwardsAndAdvanceTheKillLevel()
     {
         PlayerData p = TestSupport.NewPlayer();
         KillTaskAwardStruct[] awards = TSingleton<KillTaskAwardManage>.Instance.m_killAward;
@@ -310,7 +310,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J9_SevenDayRewardIsPaidOnceADayAndTheDaysCount()
+    public void SevenDayRewardIsPaidOnceADayAndTheDaysCount()
     {
         PlayerData p = TestSupport.NewPlayer();
         Assert.Equal(1, p.getSevenDay());
@@ -331,7 +331,7 @@ public class PlayerDataJobTests
         (3, a.getTimeNum()), (4, a.getTargetFind()), (6, a.getCoin()), (7, a.getMoneyNum()), (8, a.getEnergy()) };
 
     [Fact]
-    public void J10_AchievementReachedIsMarkedAndPaidOnce()
+    public void AchievementReachedIsMarkedAndPaidOnce()
     {
         PlayerData p = TestSupport.NewPlayer();
         AchievementItem a = TSingleton<AchievementManage>.Instance.m_achievement[0];
@@ -347,7 +347,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J11_PropsAreAddedAndCast()
+    public void PropsAreAddedAndCast()
     {
         PlayerData p = TestSupport.NewPlayer();
         var props = new (Action<int> add, Func<int, bool> cast, Func<int> count)[]
@@ -371,7 +371,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J12_ShopGoodsAndGiftPacksAreGranted()
+    public void ShopGoodsAndGiftPacksAreGranted()
     {
         PlayerData p = TestSupport.NewPlayer();
         p.addRMB(2);
@@ -418,7 +418,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J13_RealMoneyGoodsAreGrantedOnlyWhenTheStoreReportsPayment()
+    public void RealMoneyGoodsAreGrantedOnlyWhenTheStoreReportsPayment()
     {
         PlayerData p = TestSupport.NewPlayer();
         int paid = 0;
@@ -436,7 +436,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J14_HundredExperienceLevelsUpKeepsTheRestAndRefillsEnergy()
+    public void HundredExperienceLevelsUpKeepsTheRestAndRefillsEnergy()
     {
         PlayerData p = TestSupport.NewPlayer();
         int level = p.Level;
@@ -448,7 +448,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J15_GuideFlagsAreSetReadAndCleared()
+    public void GuideFlagsAreSetReadAndCleared()
     {
         PlayerData p = TestSupport.NewPlayer();
         p.setGuideByIndex(1);
@@ -464,7 +464,7 @@ public class PlayerDataJobTests
     }
 
     [Fact]
-    public void J16_DataCheckKeepsEveryValueAndTestMoneyStaysClosed()
+    public void DataCheckKeepsEveryValueAndTestMoneyStaysClosed()
     {
         TestSupport.NewPlayer();
         PlayerData p = EditSave(("energy", "num", 5), ("energy", "time", Tools.currentTimeMillis() - 100000));

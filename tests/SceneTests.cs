@@ -6,7 +6,6 @@ public class SceneTests
 {
     static readonly Vector2 Mid = new Vector2(480, 320);
 
-    // J18
     [Fact]
     public void IntroShowsTheLevelFrozenAndStartOpensPlay()
     {
@@ -48,7 +47,6 @@ public class SceneTests
         Assert.False(ui.m_FireInHomeObj.activeSelf);
     }
 
-    // J19
     [Fact]
     public void SwipeTurnsThePlayer()
     {
@@ -108,7 +106,6 @@ public class SceneTests
         Assert.Equal(45f, Play.P.transform.eulerAngles.y, 2);
     }
 
-    // J20
     [Fact]
     public void PinchOpensTheScopeTheSliderZoomsAndTheAimPanelShowsTheTarget()
     {
@@ -141,7 +138,6 @@ public class SceneTests
         Assert.Equal(15f, main.fieldOfView, 3);
     }
 
-    // J21
     [Fact]
     public void TheShootButtonFiresAndAlertsTheEnemies()
     {
@@ -200,7 +196,7 @@ public class SceneTests
         Assert.False(ui.m_gunLoad.gameObject.activeSelf);
     }
 
-    // J22: only the killing shot on the last target runs the bullet camera; it ends the level won.
+    // Only the killing shot on the last target runs the bullet camera; it ends the level won.
     [Fact]
     public void OnlyTheLastKillRunsTheBulletCameraAndWins()
     {
@@ -293,7 +289,6 @@ public class SceneTests
         Assert.Equal(new[] { 0f, 50f, 100f }, new[] { Play.Blood(0), Play.Blood(1), Play.Blood(2) });
     }
 
-    // J23
     [Fact]
     public void ChangeSwapsTheGunsWithTheirOwnClipsAndReloadRefills()
     {
@@ -343,7 +338,7 @@ public class SceneTests
         Assert.Equal(0f, Play.Blood(0));
     }
 
-    // J24: slow time, spotter, fire support with the bomb camera.
+    // Slow time, spotter, fire support with the bomb camera.
     [Fact]
     public void SlowTimeSpotterAndFireSupport()
     {

@@ -119,7 +119,7 @@ public class UIInputControl : MonoBehaviour
 	/// Flags indexed by EasyTouch finger index, so a finger index of 10 or more is ignored by every
 	/// handler. A flag is true while that finger went down outside the UIInput layer.
 	/// </summary>
-	private bool[] tmpTouchArray = new bool[10];
+	private bool[] _fingerDownOffControls = new bool[10];
     private bool isSwipeed = false;
 	/// <summary>
 	/// A value of -2 means no finger owns the swipe. Any other value is the finger index whose
@@ -136,7 +136,7 @@ public class UIInputControl : MonoBehaviour
 	/// The fingerId of the raw touch that swipe rotation reads. Its index into Input.GetTouch moves
 	/// when a lower-indexed finger lifts, so the touch is found by this id each time.
 	/// </summary>
-	private int _GetMoveTouchNum = -1;
+	private int _moveTouchFingerId = -1;
 	
 	private void Start()
     {
@@ -175,7 +175,7 @@ public class UIInputControl : MonoBehaviour
 		
 		// Arms game over. GameOver and GameOverUpdate clear this flag before calling GameOverFunc,
 		// so the end-of-game sequence runs at most once per scene.
-		_isGameOver = true;
+		_gameOverArmed = true;
 		
 		// Starts the normal background track only when it isn't already the clip. With bgMusic set
 		// to 0 it plays; any other value keeps it silent.
@@ -248,7 +248,7 @@ public class UIInputControl : MonoBehaviour
 		// Arms pinch-to-scope only when the scope is closed and the gesture is off the controls.
 		// Every active touch is then rechecked, so a second finger resting on a button also
 		// cancels it.
-		if (!m_Player.GunAim && isTouchInRect(gesture.position))
+		if (!m_Player.GunAim && isTouchOffControls(gesture.position))
 		{
 			bool _isOnUI = false;
 			for (int i = 0; i < Input.touchCount; i++)
@@ -308,9 +308,9 @@ public class UIInputControl : MonoBehaviour
 	
 	/// <summary>
 	/// Returns true when the screen point hits nothing on the UIInput layer within 10 units of the
-	/// UICamera, meaning the touch is free to aim. Note the inverted meaning: a hit returns false.
+	/// UICamera, meaning the touch is off the controls and free to aim.
 	/// </summary>
-	private bool isTouchInRect(Vector2 pos)
+	private bool isTouchOffControls(Vector2 pos)
 	{
 		_TouchInRectPos.x = pos.x;
 		_TouchInRectPos.y = pos.y;
@@ -327,11 +327,11 @@ public class UIInputControl : MonoBehaviour
     private void On_TouchDown(Gesture gesture)
     {
 		//判断是否有摇杆操作
-        if (isTouchInRect(gesture.position) && gesture.fingerIndex < tmpTouchArray.Length)
+        if (isTouchOffControls(gesture.position) && gesture.fingerIndex < _fingerDownOffControls.Length)
         {
             // Only a touch that began off the controls is marked, and only those can later start a
             // swipe.
-            tmpTouchArray[gesture.fingerIndex] = true;
+            _fingerDownOffControls[gesture.fingerIndex] = true;
 			// Picks the first raw touch in its Began phase that is off the controls as the
 			// rotation source. This scan is skipped while a swipe is already steering, so the
 			// active finger is not replaced.
@@ -346,7 +346,7 @@ public class UIInputControl : MonoBehaviour
                     {
                         if (theCurTouch.phase == TouchPhase.Began)
                         {
-                            _GetMoveTouchNum = theCurTouch.fingerId;
+                            _moveTouchFingerId = theCurTouch.fingerId;
 							break;
                         }
                     }
@@ -357,9 +357,9 @@ public class UIInputControl : MonoBehaviour
 	
 	private void On_TouchUp(Gesture gesture)
 	{
-        if (gesture.fingerIndex < tmpTouchArray.Length)
+        if (gesture.fingerIndex < _fingerDownOffControls.Length)
         {
-            tmpTouchArray[gesture.fingerIndex] = false;
+            _fingerDownOffControls[gesture.fingerIndex] = false;
         }
 	}
 	
@@ -379,14 +379,14 @@ public class UIInputControl : MonoBehaviour
     {
         // Only one swipe steers at a time. It must begin off the controls, from a finger flagged
         // in On_TouchDown.
-        if (Swipe_fingerIndex == -2 && isTouchInRect(gesture.position) && gesture.fingerIndex < tmpTouchArray.Length)
+        if (Swipe_fingerIndex == -2 && isTouchOffControls(gesture.position) && gesture.fingerIndex < _fingerDownOffControls.Length)
         {
-            if (tmpTouchArray[gesture.fingerIndex])
+            if (_fingerDownOffControls[gesture.fingerIndex])
             {
                 // Steers by the swiping finger: a later touch-down may have picked another one in
                 // On_TouchDown. The first TouchUpdate delta is measured from where that touch is
                 // now, not from the gesture start.
-                _GetMoveTouchNum = gesture.fingerIndex;
+                _moveTouchFingerId = gesture.fingerIndex;
                 _LastPosition = GetMoveTouchPosition();
                 Swipe_fingerIndex = gesture.fingerIndex;
 				m_isAxis = true;
@@ -517,7 +517,7 @@ public class UIInputControl : MonoBehaviour
 	{
 		for (int i = 0; i < Input.touchCount; i++)
 		{
-			if (Input.GetTouch(i).fingerId == _GetMoveTouchNum)
+			if (Input.GetTouch(i).fingerId == _moveTouchFingerId)
 			{
 				return Input.GetTouch(i).position;
 			}
@@ -566,8 +566,7 @@ public class UIInputControl : MonoBehaviour
 					m_ShootNameLabel.gameObject.SetActive(true);
 				}
 				m_ShootNameLabel.text = shootName;
-				Color tmpColor = m_Player.getShootNameColor();
-				m_ShootNameLabel.color = tmpColor;
+				m_ShootNameLabel.color = m_Player.getShootNameColor();
 				float Percent = m_Player.getShootNamePercent();
 				// A value of -1 or 1 hides the progress slider. Only values in between show it
 				// with that fill.
@@ -600,8 +599,6 @@ public class UIInputControl : MonoBehaviour
 			if(m_ShootNameLabel.gameObject.activeSelf)
 			{
 				m_ShootNameLabel.gameObject.SetActive(false);
-				string shootName = m_Player.getShootNameStr();
-				
 			}
 		}
 		
@@ -1074,7 +1071,7 @@ public class UIInputControl : MonoBehaviour
 			m_guide.SetActive(m_stateGuide);
 		}
     }
-	private bool _isGameOver = true;
+	private bool _gameOverArmed = true;
 	private float _FailGameTime = -1;
     public void GameOver()
     {
@@ -1099,9 +1096,9 @@ public class UIInputControl : MonoBehaviour
         }
         else
         {
-			if(_isGameOver)
+			if(_gameOverArmed)
 			{
-				_isGameOver = false;
+				_gameOverArmed = false;
 				GameOverFunc();
 			}
         }
@@ -1109,13 +1106,13 @@ public class UIInputControl : MonoBehaviour
 	
 	private void GameOverUpdate()
 	{
-		if(_isGameOver)
+		if(_gameOverArmed)
 		{
 			if(_FailGameTime!=-1)
 			{
 				if(_FailGameTime<Time.time)
 				{
-					_isGameOver = false;
+					_gameOverArmed = false;
 					_FailGameTime = -1;
 					GameOverFunc();
 				}
@@ -1314,10 +1311,9 @@ public class UIInputControl : MonoBehaviour
                     {
                         m_GameOverPanel.SetActive(false);
                     }
-                    int showAlertName = 0;
-                    showAlertName = PlayerData.Instance.getStartMapAlertType();
+                    int alertType = PlayerData.Instance.getStartMapAlertType();
                     ShowHaiqing_1();
-                    m_UI_HaiqingTishiObj.GetComponentInChildren<HaiqingTishi>().setMessage(showAlertName - 1);
+                    m_UI_HaiqingTishiObj.GetComponentInChildren<HaiqingTishi>().setMessage(alertType - 1);
 					m_UI_HaiqingTishiObj.GetComponentInChildren<HaiqingTishi>().m_endCallBack = restartGame;
                     return;
                 }
@@ -1361,37 +1357,37 @@ public class UIInputControl : MonoBehaviour
             }
         }
 
-        string minAssignment = string.Empty;
-        string maxAssignment = string.Empty;
+        string missionId = string.Empty;
+        string missionName = string.Empty;
         switch (PlayerData.Instance.getStartGameType())
         {
             // The mission id is region-type-level. For example, region 2, MainMap, level 5 gives
             // "2-<type>-5". Kill maps always use region 1, and daily maps use region-4. This id
             // becomes the key of the GameLevel event. A type that matches no case sends empty
             // strings.
-            case MapType.MainMap: minAssignment = PlayerData.Instance.getStartGameReg()+"-"+(int)PlayerData.Instance.getStartGameType()+"-"+PlayerData.Instance.getStartGameLevel();
-				maxAssignment = StringManage.str_show_taskNum_main + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
+            case MapType.MainMap: missionId = PlayerData.Instance.getStartGameReg()+"-"+(int)PlayerData.Instance.getStartGameType()+"-"+PlayerData.Instance.getStartGameLevel();
+				missionName = StringManage.str_show_taskNum_main + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
 				break;
             case MapType.DailyMap:
-                minAssignment = PlayerData.Instance.getStartGameReg() + "-" + 4;
-				maxAssignment = StringManage.str_show_taskNum_daily + " " + PlayerData.Instance.getStartGameReg();
+                missionId = PlayerData.Instance.getStartGameReg() + "-" + 4;
+				missionName = StringManage.str_show_taskNum_daily + " " + PlayerData.Instance.getStartGameReg();
 				break;
             case MapType.MoneyMap:
-                minAssignment = PlayerData.Instance.getStartGameReg() + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
-				maxAssignment = StringManage.str_show_taskNum_money + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
+                missionId = PlayerData.Instance.getStartGameReg() + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
+				missionName = StringManage.str_show_taskNum_money + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
 				break;
             case MapType.KillMap:
-                minAssignment = 1 + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
-				maxAssignment = StringManage.str_show_taskNum_kill + " " + PlayerData.Instance.getStartGameLevel();
+                missionId = 1 + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
+				missionName = StringManage.str_show_taskNum_kill + " " + PlayerData.Instance.getStartGameLevel();
 				break;
             case MapType.SnipMap:
-                minAssignment = PlayerData.Instance.getStartGameReg() + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
-				maxAssignment = StringManage.str_show_taskNum_snip + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
+                missionId = PlayerData.Instance.getStartGameReg() + "-" + (int)PlayerData.Instance.getStartGameType() + "-" + PlayerData.Instance.getStartGameLevel();
+				missionName = StringManage.str_show_taskNum_snip + " " + PlayerData.Instance.getStartGameReg() + "-" + PlayerData.Instance.getStartGameLevel();
 				break;
         }
-		TDGAMission.OnBegin(minAssignment);
+		TDGAMission.OnBegin(missionId);
         Dictionary<string, object> _mDictionary = new Dictionary<string, object>();
-        _mDictionary.Add(minAssignment, maxAssignment);
+        _mDictionary.Add(missionId, missionName);
         TalkingDataGA.OnEvent("GameLevel", _mDictionary);
         if (PlayerData.Instance.getStartGameType() == MapType.DailyMap)
         {
@@ -1641,7 +1637,7 @@ public class UIInputControl : MonoBehaviour
 		}
 	}
     /// <summary>
-    /// 购买游戏道具1,2,3,4->补弹,穿透弹,减速,观星
+    /// 购买游戏道具1,2,3,4->火力支援,穿透弹,减速,观察员
     /// </summary>
     /// <param name="nId"></param>
     private void BuyProps(int nId)
@@ -1717,13 +1713,13 @@ public class UIInputControl : MonoBehaviour
     private float _fTimeMove = 0.5f;
 	private int _MoveTouchNum = -1;
 
-	public void setTimeType(float GameTime)
+	public void setTimeType(float gameTime)
 	{
 		int _MapTimeType = PlayerData.Instance.getMapTimeType();
     	float _SurplusTime = 0;
     	if(_MapTimeType==1)
     	{
-    		_SurplusTime = GameTime;
+    		_SurplusTime = gameTime;
     	}
     	else if(_MapTimeType==2)
     	{

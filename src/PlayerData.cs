@@ -1013,9 +1013,9 @@ public class PlayerData
                 }
                 else
                 {
-                    int allTigTime = (int)Mathf.Abs((float)(new DateTime(getDailyRandTime().Year, getDailyRandTime().Month, getDailyRandTime().Day, 0, 0, 0) - new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, 0, 0, 0)).TotalDays);
-                    allTigTime += getSevenDay();
-                    setSevenDay(allTigTime + string.Empty);
+                    int passedDays = (int)Mathf.Abs((float)(new DateTime(getDailyRandTime().Year, getDailyRandTime().Month, getDailyRandTime().Day, 0, 0, 0) - new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, 0, 0, 0)).TotalDays);
+                    passedDays += getSevenDay();
+                    setSevenDay(passedDays + string.Empty);
                 }
                 randDailyGun();
 
@@ -1159,8 +1159,7 @@ public class PlayerData
                 else
                 {
                     EnergyNum = _numTime;
-                    long _time2 = _time + (numTime * (getEnergyNumAddTime() * 1000));
-                    EnergyTime = _time2;
+                    EnergyTime = _time + (numTime * (getEnergyNumAddTime() * 1000));
                 }
             }
         }
@@ -1225,9 +1224,8 @@ public class PlayerData
 
         if (EnergyMaxNum - addNum <= EnergyNum)
         {
-            long _currTime = Tools.currentTimeMillis();
             EnergyNum = EnergyMaxNum;
-            EnergyTime = _currTime;
+            EnergyTime = Tools.currentTimeMillis();
         }
         else
         {
@@ -1253,8 +1251,7 @@ public class PlayerData
         }
         if (EnergyNum >= EnergyMaxNum)
         {
-            long currTime = Tools.currentTimeMillis();
-            EnergyTime = currTime;
+            EnergyTime = Tools.currentTimeMillis();
         }
         EnergyNum = EnergyNum - castNum;
         if (EnergyNum < 0)
@@ -1759,9 +1756,9 @@ public class PlayerData
 
         int _leftTime = _gunAttributeManage.getCdTime() - (int)((Tools.currentTimeMillis() - time) / 1000);
 
-        float _useTime = (float)_needMoney / _gunAttributeManage.getCdTime() * _leftTime;
+        float _leftCoin = (float)_needMoney / _gunAttributeManage.getCdTime() * _leftTime;
 
-        _needMoney = (int)_useTime;
+        _needMoney = (int)_leftCoin;
 
 
         if (_needMoney <= 0)
@@ -2390,16 +2387,13 @@ public class PlayerData
             return -3;
         }
 
-        int chick = checkEnergy(castNum);
-
-        return chick;
+        return checkEnergy(castNum);
     }
 
     //随机获取金钱任务某个区域随机出是哪个地图
     public int randMoneyMap(int reg)
     {
-        int _nowNum = getMoneyMap(reg) - 1;
-        _nowNum++;
+        int _nowNum = getMoneyMap(reg);
         int value = reg - 1;
         int _Max = TSingleton<MapManage>.Instance.m_map[value].m_moneyJob.Length;
         if (_Max <= 0)
@@ -2933,51 +2927,51 @@ public class PlayerData
     //某个地图成功的基础经验类型
     public int MapSucExperces()
     {
-        int baseMomey = 0;
+        int baseExperience = 0;
         switch ((MapType)m_mapType)
         {
             case MapType.DailyMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_dailyJob[m_mapLevel - 1].getExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_dailyJob[m_mapLevel - 1].getExperces();
                 break;
             case MapType.KillMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_killJob[m_mapLevel - 1].getExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_killJob[m_mapLevel - 1].getExperces();
                 break;
             case MapType.MainMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_mainJob[m_mapLevel - 1].getExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_mainJob[m_mapLevel - 1].getExperces();
                 break;
             case MapType.MoneyMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_moneyJob[m_mapLevel - 1].getExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_moneyJob[m_mapLevel - 1].getExperces();
                 break;
             case MapType.SnipMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_snipJob[m_mapLevel - 1].getExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_snipJob[m_mapLevel - 1].getExperces();
                 break;
         }
-        return baseMomey;
+        return baseExperience;
     }
 
     //某个地图失败的基础经验类型
     public int MapFailExperces()
     {
-        int baseMomey = 0;
+        int baseExperience = 0;
         switch ((MapType)m_mapType)
         {
             case MapType.DailyMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_dailyJob[m_mapLevel - 1].getFailExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_dailyJob[m_mapLevel - 1].getFailExperces();
                 break;
             case MapType.KillMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_killJob[m_mapLevel - 1].getFailExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_killJob[m_mapLevel - 1].getFailExperces();
                 break;
             case MapType.MainMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_mainJob[m_mapLevel - 1].getFailExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_mainJob[m_mapLevel - 1].getFailExperces();
                 break;
             case MapType.MoneyMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_moneyJob[m_mapLevel - 1].getFailExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_moneyJob[m_mapLevel - 1].getFailExperces();
                 break;
             case MapType.SnipMap:
-                baseMomey = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_snipJob[m_mapLevel - 1].getFailExperces();
+                baseExperience = TSingleton<MapManage>.Instance.m_map[m_mapReg - 1].m_snipJob[m_mapLevel - 1].getFailExperces();
                 break;
         }
-        return baseMomey;
+        return baseExperience;
     }
 
     //关卡描述
@@ -3527,11 +3521,11 @@ public class PlayerData
     {
         GunStruct dailyGun = getDailyGun();
         float maxAcc = dailyGun.getAccuracy();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < GunDataManage.GunMaxLevel; i++)
         {
-            maxAcc += dailyGun.m_gunAttribute[1, i].getAccuracy();
-            maxAcc += dailyGun.m_gunAttribute[2, i].getAccuracy();
-            maxAcc += dailyGun.m_gunAttribute[3, i].getAccuracy();
+            maxAcc += dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Barrel, i].getAccuracy();
+            maxAcc += dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Muzzle, i].getAccuracy();
+            maxAcc += dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Stock, i].getAccuracy();
         }
         return maxAcc;
     }
@@ -3544,9 +3538,9 @@ public class PlayerData
     {
         GunStruct dailyGun = getDailyGun();
         float maxZoom = dailyGun.getZoom();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < GunDataManage.GunMaxLevel; i++)
         {
-            maxZoom += dailyGun.m_gunAttribute[4, i].getZoom();
+            maxZoom += dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Sights, i].getZoom();
         }
         return maxZoom;
     }
@@ -3559,9 +3553,9 @@ public class PlayerData
     {
         GunStruct dailyGun = getDailyGun();
         int maxClip = (int)dailyGun.getClip();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < GunDataManage.GunMaxLevel; i++)
         {
-            maxClip += (int)dailyGun.m_gunAttribute[5, i].getClip();
+            maxClip += (int)dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Clip, i].getClip();
         }
         return maxClip;
     }
@@ -3574,9 +3568,9 @@ public class PlayerData
     {
         GunStruct dailyGun = getDailyGun();
         float maxThermal = dailyGun.getThermal();
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < GunDataManage.GunMaxLevel; i++)
         {
-            maxThermal += dailyGun.m_gunAttribute[6, i].getThermal();
+            maxThermal += dailyGun.m_gunAttribute[(int)EnumUpdateAttribute.Thermal, i].getThermal();
         }
         return maxThermal;
     }
@@ -3924,13 +3918,13 @@ public class PlayerData
         if (canGetSevenDay())
         {
 
-            SevenDayItem _chuziTemp = TSingleton<SevenDayManage>.Instance.m_sevenDay[(getSevenDay() - 1)];
+            SevenDayItem _sevenDayItem = TSingleton<SevenDayManage>.Instance.m_sevenDay[(getSevenDay() - 1)];
 
             setSevenDayStateById(getSevenDay());
 
-            for (int i = 0; i < _chuziTemp.m_count; i++)
+            for (int i = 0; i < _sevenDayItem.m_count; i++)
             {
-                getGoods(_chuziTemp.m_goods[i].getGoodsId(), _chuziTemp.m_goods[i].getGoodsNum());
+                getGoods(_sevenDayItem.m_goods[i].getGoodsId(), _sevenDayItem.m_goods[i].getGoodsNum());
             }
             m_alertSevenDay = false;
             return true;
@@ -4366,15 +4360,13 @@ public class PlayerData
     public int getSmallGuideByIndex(int id)
     {
         int result = getSmallGuide();
-        int _chickResult = (result >> (id - 1)) & 1;
-        return _chickResult;
+        return (result >> (id - 1)) & 1;
     }
 
     public void setSmallGuideByIndex(int id)
     {
         int result = getSmallGuide();
-        int _chickResult = (1 << (id - 1)) | result;
-        result = _chickResult;
+        result = (1 << (id - 1)) | result;
         setSmallGuide(result + string.Empty);
     }
 
@@ -4418,15 +4410,13 @@ public class PlayerData
     public int getGuideByIndex(int id)
     {
         int result = getGuide();
-        int _chickResult = (result >> (id - 1)) & 1;
-        return _chickResult;
+        return (result >> (id - 1)) & 1;
     }
 
     public void setGuideByIndex(int id)
     {
         int result = getGuide();
-        int _chickResult = (1 << (id - 1)) | result;
-        result = _chickResult;
+        result = (1 << (id - 1)) | result;
         setGuide(result + string.Empty);
 
         setSmallGuide("0");
@@ -4437,8 +4427,7 @@ public class PlayerData
     public void castGuidByIndex(int id)
     {
         int result = getGuide();
-        int _chickResult = ~(1 << (id - 1)) & result;
-        result = _chickResult;
+        result = ~(1 << (id - 1)) & result;
         setGuide(result + string.Empty);
 
         setSmallGuide("0");

@@ -121,7 +121,7 @@ public class BulletCamera : MonoBehaviour
             }
             // Bullet 0 and info[0] are required: the camera starts at bullet 0's camera mount and
             // every distance is measured from bullet 0.
-            m_selfTransform.transform.position = m_Bullets[0].m_Bullet_Camera_Pos.transform.position;
+            m_selfTransform.position = m_Bullets[0].m_Bullet_Camera_Pos.transform.position;
             m_selfTransform.LookAt(m_TargetTransform[0].position);
             m_info = info;
             for (int i = 0; i < m_TargetTransform.Length; i++)

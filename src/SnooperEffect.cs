@@ -56,7 +56,7 @@ public class SnooperEffect : MonoBehaviour
     /// </summary>
     void SnooperInit()
     {
-        Color nowColor = new Color(1, 1, 1, 1);
+        Color nowColor = Color.white;
 
         foreach (Material item in m_Materials)
         {
@@ -137,14 +137,14 @@ public class SnooperEffect : MonoBehaviour
         {
             snooperMaterial(value);
 
-            foreach (Enemy m_enemys in EnemyController.getInstance.Enemies.Values)
+            foreach (Enemy enemy in EnemyController.getInstance.Enemies.Values)
             {
-                if (m_enemys.m_enemyHealth.Blood > 0)
+                if (enemy.m_enemyHealth.Blood > 0)
                 {
-                    EnemySet m_set = m_enemys.GetComponent<EnemySet>();
-                    if (m_set != null)
+                    EnemySet enemySet = enemy.GetComponent<EnemySet>();
+                    if (enemySet != null)
                     {
-                        m_set.setSnooper(value);
+                        enemySet.setSnooper(value);
                     }
                 }
             }
@@ -163,7 +163,7 @@ public class SnooperEffect : MonoBehaviour
 
              Color end = new Color(0.1607843137f, 0.09803921569f, 0.2784313725f, 1);
 
-             Color personFirst = new Color(1, 1, 1, 1);
+             Color personFirst = Color.white;
 
              Color personEnd = new Color(1f, 0.2627450980f, 0f, 1f);
        
@@ -281,7 +281,7 @@ public class SnooperEffect : MonoBehaviour
          {
              // The restore must match SnooperInit, so the normal look is the same whether it comes
              // from start-up or from turning the effect off.
-             Color nowColor = new Color(1, 1, 1, 1);
+             Color nowColor = Color.white;
              foreach (Material item in m_Materials)
              {
                  if (item.name.Equals("2_beijing") ||
